@@ -42,9 +42,10 @@ public class TrainController : MonoBehaviour
 		if(!trainIsRunning)
 		{
 			m_timeKeeper = 0.0f;
-			StartCoroutine(PlayTrain());
-			// Stops any drink shake so the train shake takes over.
+			// Stops any drink shake so the train shake takes over. It comes before the train,
+			// whose first shake starts as soon as the coroutine does.
 			Camera.main.GetComponent<CameraShake>().StopShake();
+			StartCoroutine(PlayTrain());
 		}
 		
 		
@@ -57,7 +58,7 @@ public class TrainController : MonoBehaviour
 	/// </summary>
 	IEnumerator PlayTrain()
 	{
-		
+		trainIsRunning = true;
 		m_trainMakeSound.PlayOneShot(trainSoundApproach);
 		Camera.main.GetComponent<CameraShake>().ShakeCamera(Random.Range(approachPowerMinMax.x,approachPowerMinMax.y),trainSoundApproach.length);
 		yield return new WaitForSeconds(trainSoundApproach.length);
@@ -69,7 +70,7 @@ public class TrainController : MonoBehaviour
 		m_trainMakeSound.PlayOneShot(trainsoundPassed);
 		Camera.main.GetComponent<CameraShake>().ShakeCamera(Random.Range(passedPowerMinMax.x,passedPowerMinMax.y),trainsoundPassed.length);
 		yield return new WaitForSeconds(trainsoundPassed.length);
-		
+		trainIsRunning = false;
 		
 		
 	}
