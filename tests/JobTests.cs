@@ -251,9 +251,13 @@ public class JobTests
         }
         Assert.Contains(0f, levels.Skip(levels.IndexOf(0.01f)));
 
+        int tipped = m_console.ToString().Length;
         Play("0.1 ElbowToHand", "1 ElbowHorizontal=1");
         Assert.True(glass.m_fakeLiquid.localScale.y < 0);
-        Assert.True(Said("Swallow Score: 1") > 0);
+        // Tipped, it pours on, so no reset; a spilled ball falling past the floor lowers the score.
+        int[] scores = m_console.ToString().Substring(tipped).Split('\n')
+            .Where(l => l.StartsWith("Swallow Score: ")).Select(l => int.Parse(l.Substring(15))).ToArray();
+        Assert.Contains(scores.Zip(scores.Skip(1)), pair => pair.Second <= pair.First);
 
         // Upright again, the glass ends its pour; with every poured ball gone the scores start over.
         Play("5");
