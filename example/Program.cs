@@ -74,8 +74,9 @@ public static class Program
         if (click != null)
         {
             GameObject clicked = GameObject.Find(click);
-            if (clicked != null && clicked.GetComponent<Button>() != null)
-                clicked.GetComponent<Button>().onClick.Invoke();
+            Button button = clicked != null ? clicked.GetComponent<Button>() : null;
+            if (button != null)
+                button.onClick.Invoke();
             else
                 System.Console.WriteLine("no button: " + click);
         }

@@ -30,9 +30,14 @@ public class JobTests
             Program.Play(line);
     }
 
+    string[] Lines(int from = 0)
+    {
+        return m_console.ToString().Substring(from).Split('\n');
+    }
+
     int Said(string line)
     {
-        return m_console.ToString().Split('\n').Count(l => l.Trim() == line);
+        return Lines().Count(l => l.Trim() == line);
     }
 
     static T Find<T>() where T : Object
@@ -255,8 +260,7 @@ public class JobTests
         Play("0.1 ElbowToHand", "1 ElbowHorizontal=1");
         Assert.True(glass.m_fakeLiquid.localScale.y < 0);
         // Tipped, it pours on, so no reset; a spilled ball falling past the floor lowers the score.
-        int[] scores = m_console.ToString().Substring(tipped).Split('\n')
-            .Where(l => l.StartsWith("Swallow Score: ")).Select(l => int.Parse(l.Substring(15))).ToArray();
+        int[] scores = Lines(tipped).Where(l => l.StartsWith("Swallow Score: ")).Select(l => int.Parse(l.Substring(15))).ToArray();
         Assert.Contains(scores.Zip(scores.Skip(1)), pair => pair.Second <= pair.First);
 
         // Upright again, the glass ends its pour; with every poured ball gone the scores start over.
@@ -314,12 +318,12 @@ public class JobTests
         // Sixty float frames of 1/60 s add up to just under a second, so each tick lands a frame late.
         Play("2.05");
         Assert.Equal("8:30:02", Shown(clock));
-        Assert.Equal(2, m_console.ToString().Split('\n').Count(l => l.StartsWith("[sound] t")));
+        Assert.Equal(2, Lines().Count(l => l.StartsWith("[sound] t")));
         Near(Quaternion.Euler(0, 0, -12), clock.secondHand.localRotation);
         Near(Quaternion.Euler(0, 0, -180), clock.minuteHand.localRotation);
         Near(Quaternion.Euler(0, 0, -240), clock.hourhHand.localRotation);
         Play("2.05");
-        string[] ticks = m_console.ToString().Split('\n').Where(l => l.StartsWith("[sound] t")).ToArray();
+        string[] ticks = Lines().Where(l => l.StartsWith("[sound] t")).ToArray();
         Assert.Equal(4, ticks.Length);
         Assert.Equal(4, ticks.Distinct().Count());
 

@@ -175,7 +175,7 @@ namespace UnityEngine
             return behaviours;
         }
 
-        internal static List<T> Live<T>() where T : Component
+        internal static List<T> Live<T>() where T : Object
         {
             return s_scene.Where(go => go.activeInHierarchy).SelectMany(go => go.m_components.OfType<T>()).ToList();
         }

@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 #pragma warning disable CS0660, CS0661 // equality stays by reference; == also treats a destroyed object as null
 
@@ -67,12 +68,7 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object
         {
-            foreach (GameObject go in EngineHost.s_scene)
-                if (go.activeInHierarchy)
-                    foreach (Component c in go.m_components)
-                        if (c is T found)
-                            return found;
-            return null;
+            return EngineHost.Live<T>().FirstOrDefault();
         }
     }
 

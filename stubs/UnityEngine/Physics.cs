@@ -69,9 +69,10 @@ namespace UnityEngine
             {
                 Vector3 toCenter = sphere.transform.position - origin;
                 float centerAt = Vector3.Dot(toCenter, along);
-                float missSquared = Vector3.Dot(toCenter, toCenter) - centerAt * centerAt;
+                float distanceSquared = Vector3.Dot(toCenter, toCenter);
+                float missSquared = distanceSquared - centerAt * centerAt;
                 float radiusSquared = sphere.radius * sphere.radius;
-                if ((layerMask & (1 << sphere.gameObject.layer)) == 0 || missSquared > radiusSquared || Vector3.Dot(toCenter, toCenter) < radiusSquared)
+                if ((layerMask & (1 << sphere.gameObject.layer)) == 0 || missSquared > radiusSquared || distanceSquared < radiusSquared)
                     continue;
                 float hitAt = centerAt - (float)Math.Sqrt(radiusSquared - missSquared);
                 if (hitAt >= 0 && hitAt <= nearest)

@@ -2,6 +2,7 @@
 // components hold their values, and a played clip's name is written to the console.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -12,13 +13,7 @@ namespace UnityEngine
         /// </summary>
         public static Camera main
         {
-            get
-            {
-                foreach (Camera camera in EngineHost.Live<Camera>())
-                    if (camera.gameObject.tag == "MainCamera")
-                        return camera;
-                return null;
-            }
+            get { return EngineHost.Live<Camera>().FirstOrDefault(camera => camera.gameObject.tag == "MainCamera"); }
         }
     }
 
