@@ -25,7 +25,7 @@ public class BoozeBalls : MonoBehaviour
             }
             Destroy(gameObject);
         }
-        if (transform.position.y < 0)
+        else if (transform.position.y < 0)
         {
             if (sway != null)
             {

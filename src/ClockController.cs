@@ -103,7 +103,7 @@ public class ClockController : MonoBehaviour {
         theTimeInSeconds += Time.deltaTime;
         time = System.TimeSpan.FromSeconds(theTimeInSeconds);
         //well we have our minutes/hours/secs as ints so lets make this fucker rotate...
-        System.DateTime dt = System.DateTime.Parse( time.ToString());
+        System.DateTime dt = System.DateTime.Parse( time.ToString(@"hh\:mm\:ss"));
         hourhHand.localRotation = Quaternion.Euler(0, 0, dt.Hour * -hoursToDegrees );
         minuteHand.localRotation = Quaternion.Euler(0, 0, dt.Minute * -minutesToDegrees );
         secondHand.localRotation = Quaternion.Euler(0, 0, dt.Second * -secondsToDegrees );

@@ -91,9 +91,9 @@ public class GlassController : MonoBehaviour {
 	public void EmptyGlass()
 	{
 		Vector3 aux = transform.rotation.eulerAngles;
-		// DeltaAngle(angle, 0) is the signed step back to 0. For example, x of 260 is -100, giving
-		// 100, which spills.
-		if(Mathf.DeltaAngle(aux.x, 0) > 90 || Mathf.DeltaAngle(aux.z, 0) > 90)
+		// DeltaAngle(angle, 0) is the signed step back to 0; over 90 either way spills. For example,
+		// z of 100 gives -100 and z of 260 gives 100, and both spill.
+		if(Mathf.Abs(Mathf.DeltaAngle(aux.x, 0)) > 90 || Mathf.Abs(Mathf.DeltaAngle(aux.z, 0)) > 90)
 		{
 			GameObject x = Instantiate(m_boozeBall, m_SpillPoint.transform.position, Quaternion.identity) as GameObject;
             // Only spilled balls get the sway, so only they report a failure.

@@ -48,9 +48,8 @@ public class ScheduleController : MonoBehaviour
 			// compared to the clock's total seconds.
 			int eventTime = clockKeeper.m_hour*60*60 + clockKeeper.m_minute*60 + clockKeeper.m_second;
 			
-			// Needs an exact match, so a clock jump that skips past this second never fires the
-			// event.
-			if(eventTime == m_clocky.GetTotalSeconds() && !clockKeeper.happened)
+			// Fires once the clock reaches or has jumped past this second.
+			if(eventTime <= m_clocky.GetTotalSeconds() && !clockKeeper.happened)
 			{
 				
 				// Always fires a train, whatever m_barEventType is set to.

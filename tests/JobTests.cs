@@ -268,6 +268,12 @@ public class JobTests
         int restarts = Said("Swallow Score: 1");
         BallsAtMouth(1);
         Assert.Equal(restarts + 1, Said("Swallow Score: 1"));
+
+        // Tipped past 90 degrees the other way, a glass spills too.
+        EngineHost.LoadLevel("Main");
+        Wave();
+        Play("1 ElbowVertical=1", "0.1 ElbowVertical=1 FingersVertical=1", "0.1 ElbowToHand", "1 ElbowHorizontal=0.6");
+        Assert.True(Find<GlassController>().m_fakeLiquid.localScale.y < 0);
     }
 
     [Fact]
@@ -333,6 +339,12 @@ public class JobTests
         Play("0.04 A");
         Assert.InRange(Time.timeScale, 0f, 1f);
         Assert.NotEqual(before, Shown(clock));
+
+        // Past midnight the hands go on from 0:00.
+        Time.timeScale = 1;
+        clock.SetTime(23, 59, 59);
+        Play("2");
+        Near(Quaternion.identity, clock.hourhHand.localRotation);
     }
 
     [Fact]
@@ -359,6 +371,12 @@ public class JobTests
         clock.SetTime(8, 30, 10);
         Play("6");
         Assert.Equal(2, Said("[sound] train approach"));
+
+        // A swallow that jumps the clock past the event time still runs it.
+        Play("4");
+        clock.SetTime(8, 30, 0);
+        BallsAtMouth(10);
+        Assert.Equal(3, Said("[sound] train approach"));
     }
 
     [Fact]
