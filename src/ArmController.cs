@@ -11,7 +11,7 @@ public class ArmController : MonoBehaviour
     public Transform HandTransform;
 
     public bool IsWaving;
-    float CurrentElbowRotation;
+    float LastWristFlexion;
     public float WaveTimer;
 
     public Bartender TheBartender;
@@ -63,7 +63,7 @@ public class ArmController : MonoBehaviour
         {
             // Accumulates axis travel, not time. Swinging the axis from -1 to 1 and back adds 4,
             // so a little more than one full swing reaches 5.
-            WaveTimer += Mathf.Abs(newwristflexion - CurrentElbowRotation);
+            WaveTimer += Mathf.Abs(newwristflexion - LastWristFlexion);
             bool triggertime = WaveTimer > 5;
             if (!IsWaving && triggertime)
             {
@@ -81,6 +81,6 @@ public class ArmController : MonoBehaviour
         }
 
         // Stored after the comparison so the next frame measures only the change since this one.
-        CurrentElbowRotation = newwristflexion;
+        LastWristFlexion = newwristflexion;
     }
 }
