@@ -23,12 +23,12 @@ public class DrinkSpawn : MonoBehaviour
         // toss per drink.
         if (Input.GetAxis("RudeThrow") > Mathf.Abs(0) && FullDrinkRef)
         {
-            var x = FullDrinkRef.AddComponent<Rigidbody>();
+            var body = FullDrinkRef.AddComponent<Rigidbody>();
 			FullDrinkRef.transform.parent = null;
-            Vector3 xoxoxoxoxoxoxoo = new Vector3(Random.Range(-1f, 1f), 1, Random.Range(-1f, 1f));
+            Vector3 kick = new Vector3(Random.Range(-1f, 1f), 1, Random.Range(-1f, 1f));
             // VelocityChange ignores mass, giving an upward speed of 5 and up to 5 on each
             // horizontal axis.
-            x.AddForce(xoxoxoxoxoxoxoo * 5, ForceMode.VelocityChange);
+            body.AddForce(kick * 5, ForceMode.VelocityChange);
             Destroy(FullDrinkRef, 3.0f);
             FullDrinkRef = null;
         }

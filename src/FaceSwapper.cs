@@ -60,11 +60,11 @@ public class FaceSwapper : MonoBehaviour {
     {
         // Rebuilt on every state change, and a new face is shown at once.
         AvailableOptions.Clear();
-        foreach(var x in SpriteData)
+        foreach(var info in SpriteData)
         {
-            if(x.ShowWhen == state)
+            if(info.ShowWhen == state)
             {
-                AvailableOptions.Add(x);
+                AvailableOptions.Add(info);
             }
         }
 

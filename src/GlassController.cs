@@ -37,9 +37,9 @@ public class GlassController : MonoBehaviour {
 		if(timeKeeper > m_pourRate && shouldPour )  
 		{
 			Debug.Log("pouring");
-            GameObject x = Instantiate (m_boozeBall, m_pourHeight.transform.position, Quaternion.identity) as GameObject;
+            GameObject ball = Instantiate (m_boozeBall, m_pourHeight.transform.position, Quaternion.identity) as GameObject;
             // Only poured balls are tracked; spilled ones are not added.
-            keepBoozeBalls.Add(x);
+            keepBoozeBalls.Add(ball);
 			timeKeeper = 0.0f;
 			count++;
 		}
@@ -90,14 +90,14 @@ public class GlassController : MonoBehaviour {
 
 	public void EmptyGlass()
 	{
-		Vector3 aux = transform.rotation.eulerAngles;
+		Vector3 angles = transform.rotation.eulerAngles;
 		// DeltaAngle(angle, 0) is the signed step back to 0; over 90 either way spills. For example,
 		// z of 100 gives -100 and z of 260 gives 100, and both spill.
-		if(Mathf.Abs(Mathf.DeltaAngle(aux.x, 0)) > 90 || Mathf.Abs(Mathf.DeltaAngle(aux.z, 0)) > 90)
+		if(Mathf.Abs(Mathf.DeltaAngle(angles.x, 0)) > 90 || Mathf.Abs(Mathf.DeltaAngle(angles.z, 0)) > 90)
 		{
-			GameObject x = Instantiate(m_boozeBall, m_SpillPoint.transform.position, Quaternion.identity) as GameObject;
+			GameObject ball = Instantiate(m_boozeBall, m_SpillPoint.transform.position, Quaternion.identity) as GameObject;
             // Only spilled balls get the sway, so only they report a failure.
-            x.GetComponent<BoozeBalls>().sway = sway;
+            ball.GetComponent<BoozeBalls>().sway = sway;
 			count--;
 			lessLiquid();
 		}
