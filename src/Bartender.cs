@@ -98,7 +98,7 @@ public class Bartender : MonoBehaviour
                     {
                         IdleTimer = 0.0f;
                         SetState(BartenderState.Idle);
-                        MoveSomewhereElse();;
+                        MoveSomewhereElse();
                     }
 
                     // An order is only read after arriving at the counter. Any finger axis
@@ -140,7 +140,7 @@ public class Bartender : MonoBehaviour
                     {
                         IdleTimer = 0.0f;
                         SetState(BartenderState.Idle);
-                        MoveSomewhereElse(); ;
+                        MoveSomewhereElse();
                     }
                 }
                 break;

@@ -56,7 +56,7 @@ public class ControlMe : MonoBehaviour {
 		if(joint == LimbJoint.Hand)
 		{
 			if(disabled)
-				if(Input.GetAxis("RudeThrow") > Mathf.Abs(0))
+				if(Input.GetAxis("RudeThrow") > 0)
 				{			
 					Quaternion newRot = Quaternion.Euler (-180, 0, 25);
 					transform.localRotation = Quaternion.Slerp (transform.localRotation, newRot, Time.deltaTime * 10); 
@@ -87,7 +87,7 @@ public class ControlMe : MonoBehaviour {
 		{
 			// With RudeThrow above zero and the finger not isolated, the bartender is flipped off
 			// every frame; SetState ignores the repeats.
-			if(!isolate && Input.GetAxis(horizontal) > Mathf.Abs(0))
+			if(!isolate && Input.GetAxis(horizontal) > 0)
 			{
 				TheBartender.SetState(Bartender.BartenderState.FlippedOff);
 				Quaternion newRot = Quaternion.Euler (-Movement.x * 90, 0, 0);

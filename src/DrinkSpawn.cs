@@ -21,7 +21,7 @@ public class DrinkSpawn : MonoBehaviour
         // RudeThrow tosses the current drink: it detaches it, adds a Rigidbody, gives it a random
         // upward kick, and destroys it after 3 seconds. Clearing the reference allows only one
         // toss per drink.
-        if (Input.GetAxis("RudeThrow") > Mathf.Abs(0) && FullDrinkRef)
+        if (Input.GetAxis("RudeThrow") > 0 && FullDrinkRef)
         {
             var body = FullDrinkRef.AddComponent<Rigidbody>();
 			FullDrinkRef.transform.parent = null;
