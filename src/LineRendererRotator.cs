@@ -26,8 +26,6 @@ public class LineRendererRotator : MonoBehaviour
 		// small Slerp factor keeps it near the first random vector.
 		if (timeKeeper > turnDelay)
 		{
-			RaycastHit hit;
-
 			// Point 2 = random area
 			Vector3 newVec = Vector3.Slerp(new Vector3(Random.Range(-50, 50),Random.Range(0,-35), 100),new Vector3(Random.Range(-50, 50),Random.Range(0,-35), 100),Time.deltaTime * speed);
 						

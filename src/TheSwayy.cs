@@ -145,11 +145,9 @@ public class TheSwayy : MonoBehaviour
 	{
 		
 		
-		int timeState = 0;
-		
 		// Each score point winds the clock back by its multiplier, e.g. 3 swallows at 100 take off
 		// 300 seconds.
-		timeState = clocky.GetTotalSeconds() + -m_swallowKFactor * m_swallowMultiplier + -m_graspKFactor * m_graspMultiplier + -m_waveKFactor * m_waveMultiplier;
+		int timeState = clocky.GetTotalSeconds() + -m_swallowKFactor * m_swallowMultiplier + -m_graspKFactor * m_graspMultiplier + -m_waveKFactor * m_waveMultiplier;
 		
 		timeState = Mathf.Clamp(timeState, 30600, 43200);
 		
