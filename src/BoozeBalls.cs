@@ -17,15 +17,7 @@ public class BoozeBalls : MonoBehaviour
 
     // Update is called once per frame
 	void Update () {
-        if (Time.time > timeBorn + deathDelay)
-        {
-            if (sway != null)
-            {
-                sway.SwallowFailure();
-            }
-            Destroy(gameObject);
-        }
-        else if (transform.position.y < 0)
+        if (Time.time > timeBorn + deathDelay || transform.position.y < 0)
         {
             if (sway != null)
             {
